@@ -1,0 +1,67 @@
+using UnityEngine;
+
+/// <summary>
+/// Fills the grid three buttons per row, starting one column left and one row below the prefab
+/// button, which serves as the layout origin.
+/// </summary>
+public class GenerateLevelButtonsScript : MonoBehaviour 
+{
+	public int numberOfLevels;
+	public int alreadySpawnedButtons;
+
+	public GameObject prefabButton; 
+
+	private int _iNumberOfButtonsToSpawn; 
+
+	private const float spacingInLine = 2.2f;
+	private const float spacingOfLines = 2.5f; 
+
+	private float _fNextY;
+	private float _fNextX; 
+
+	void Start () 
+	{
+		// subtract the already spawned buttons from numberOfLevels
+		// so you will have values of how many levels we need to instantiate 
+		_iNumberOfButtonsToSpawn = numberOfLevels  - alreadySpawnedButtons;
+
+		_fNextY = prefabButton.transform.localPosition.y - spacingOfLines;
+		_fNextX = prefabButton.transform.localPosition.x - spacingInLine;
+
+		int temp = 0; 
+		for(int i = 0; i < _iNumberOfButtonsToSpawn; i++)
+		{
+			GameObject bt;
+			bt = Instantiate(prefabButton) as GameObject;
+			
+			// Names start at "4", so the first spawned button reads as level 4 whatever
+			// alreadySpawnedButtons holds.
+			bt.name = (i + 4).ToString(); 
+			bt.transform.parent = transform; 
+			bt.transform.localScale = new Vector3(1, 1, 1);
+
+			bt.transform.localPosition = new Vector3(_fNextX, _fNextY, prefabButton.transform.localPosition.z);
+
+			temp++; 
+			// After the third button, drop a row and reset X; e.g. X offsets run -2.2, 0, 2.2
+			// relative to the prefab.
+			if(temp == 3)
+			{
+				temp = 0; 
+				_fNextY -= spacingOfLines;
+				_fNextX = prefabButton.transform.localPosition.x - spacingInLine;
+			}
+			else
+			{
+				_fNextX += spacingInLine;
+			}
+
+		}
+
+
+	}
+
+
+
+
+}
