@@ -1183,8 +1183,9 @@ public class GameControllerScript : MonoBehaviour
 
     /// <summary>
     /// Writes one code per level, separated by commas: 4 for passed, and 1, 2 or 3 for unlocked by
-    /// progress. Progress 2 gives 2, 3 gives 3 and anything else gives 1. Locked levels write
-    /// nothing, so the string covers only the levels that are passed or unlocked.
+    /// progress, as LoadLevelStatus reads them back. Progress 1 gives 2, 2 or more gives 3 and
+    /// anything else gives 1. Locked levels write nothing, so the string covers only the levels
+    /// that are passed or unlocked.
     /// </summary>
     public void SaveLevelStatuses(List<LevelDataScript> data)
     {
@@ -1199,11 +1200,11 @@ public class GameControllerScript : MonoBehaviour
             }
             else if (data[i].LevelStatus == LevelStatusEnum.UNLOCKED)
             {
-                if (data[i].Progress == 2)
+                if (data[i].Progress == 1)
                 {
                     sb.Append(2).Append(",");
                 }
-                else if (data[i].Progress == 3)
+                else if (data[i].Progress >= 2)
                 {
                     sb.Append(3).Append(",");
                 }else
@@ -1292,6 +1293,7 @@ public class GameControllerScript : MonoBehaviour
 
     public void SaveStars()
     {
+        PlayerPrefs.SetInt("Stars", starsCount);
     }
 
 

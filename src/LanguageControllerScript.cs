@@ -388,6 +388,11 @@ public class LanguageControllerScript : MonoBehaviour
 	
 	/////////FOR IN GAME/////////
 	
+	public void ChangeQuitToMenuInside(bool tutorial)
+	{
+		ChangeSpecificMesh(QuitToMenuTextInside , tutorial ? _TEXT_QUIT_TO_MENU_INSIDE_TUTORIAL : _TEXT_QUIT_TO_MENU_INSIDE);
+	}
+	
 	public string GetShutterstockLicense()
 	{
 		return _sAllTexts[_iDeviceLanguage , _TEXT_SHUTTERSTOCK];

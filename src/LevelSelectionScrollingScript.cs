@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Drags the level list vertically, only while the main menu sits on screen 3.
+/// Drags the level list vertically, only while the main menu sits on the levels screen (0).
 /// </summary>
 public class LevelSelectionScrollingScript : MonoBehaviour {
 
@@ -10,7 +10,7 @@ public class LevelSelectionScrollingScript : MonoBehaviour {
 	Vector3 dragOrigin;
 	 
 	void Update() {
-		if (MainMenuScript.currScreen == 3) {
+		if (MainMenuControlScript.currScreen == 0) {
             if (Input.GetMouseButtonDown(0)) {
                 // Drag start is recorded on press; later frames place the list relative to this
                 // starting position, not to the previous frame.

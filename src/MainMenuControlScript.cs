@@ -557,7 +557,7 @@ public class MainMenuControlScript : MonoBehaviour
 
     /// <summary>
     /// Static so other scripts can read which screen is shown; LevelSelectionScrollingScript checks
-    /// it for 3, which this script never reaches.
+    /// it for the levels screen 0.
     /// </summary>
     public static int currScreen = 0;
     private const int MID_POINT_SCREENS_INDEX = 2;
