@@ -35,20 +35,26 @@ public class GameScene
         Build();
     }
 
+    /// <summary>The game's static fields as declared, taken before the first run changes them.</summary>
+    private static readonly Dictionary<FieldInfo, object> declared = new Dictionary<FieldInfo, object>();
+
     /// <summary>
     /// A new program starts with the game's static fields as declared; a test may start several.
     /// </summary>
     private static void ResetStatics()
     {
-        foreach (Type type in typeof(GameControllerScript).Assembly.GetTypes())
+        if (declared.Count == 0)
         {
-            if (type.Name.StartsWith("<") || type.IsGenericTypeDefinition)
-                continue;
-            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                if (!field.IsLiteral && !field.IsInitOnly)
-                    field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
-            type.TypeInitializer?.Invoke(null, null);
+            foreach (Type type in typeof(GameControllerScript).Assembly.GetTypes())
+                if (!type.Name.StartsWith("<") && !type.IsGenericTypeDefinition)
+                    foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if (!field.IsLiteral && !field.IsInitOnly)
+                            declared[field] = field.GetValue(null);
         }
+        // Lists and arrays are copied, so that a run cannot change the declared ones.
+        foreach (KeyValuePair<FieldInfo, object> field in declared)
+            field.Key.SetValue(null, field.Value is Array array ? array.Clone()
+                : field.Value is System.Collections.IList ? Activator.CreateInstance(field.Key.FieldType, field.Value) : field.Value);
         AudioSource.played.Clear();
         NotificationManager.scheduled.Clear();
     }

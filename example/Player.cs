@@ -113,9 +113,13 @@ public class Player
 
     // ---------------------------------------------------------------- input
 
+    private GameObject pressed;
+
     private void Pointer(string name, bool down, bool up)
     {
-        GameObject target = Target(name);
+        // A release goes to the object pressed, wherever the finger has gone since.
+        GameObject target = !down && pressed != null && pressed.name == name ? pressed : Target(name);
+        pressed = down && !up ? target : null;
         if (target == null)
             return;
         tk2dUIItem item = target.GetComponent<tk2dUIItem>();
@@ -317,7 +321,8 @@ public class Player
     private string PointedAt(GameObject hand)
     {
         Vector3 finger = hand.transform.position + new Vector3(0.7f, 0.8f, 0f);
-        GameObject nearest = game.scene.gameObjects.Where(o => o.GetComponent<tk2dUIItem>() != null && Visible(o))
+        GameObject nearest = game.scene.gameObjects.Where(o => o.GetComponent<tk2dUIItem>() != null && Visible(o)
+                && (o.GetComponent<ButtonControllerScript>() == null || o.GetComponent<ButtonControllerScript>().IsInStarter()))
             .OrderBy(o => Vector2.Distance(o.transform.position, finger)).FirstOrDefault();
         return nearest != null && Vector2.Distance(nearest.transform.position, finger) < 1.5f ? nearest.name : null;
     }
