@@ -110,7 +110,9 @@ public class GameScene
         soundButton = Button("SoundButton", screens[0], 0, 4.2f, null, "SoundsButton");
         Text("MusicLabel", screens[0], 0, 2.5f);
         musicButton = Button("MusicButton", screens[0], 0, 1.2f, null, "MusicButton");
-        string[] languages = { "English", "German", "French", "Portuguese", "Spanish", "Italian" };
+        // In the order LanguageControllerScript highlights them by: English, German, Portuguese,
+        // Spanish, French, Italian.
+        string[] languages = { "English", "German", "Portuguese", "Spanish", "French", "Italian" };
         languageButtons = new GameObject[6];
         for (int i = 0; i < 6; i++)
             languageButtons[i] = Button(languages[i], screens[0], -2.5f + 2.5f * (i % 3), -2f - 2.5f * (i / 3), null, "ChangeLanguage");

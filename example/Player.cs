@@ -261,7 +261,7 @@ public class Player
         }
 
         IEnumerable<GameObject> buttons = game.scene.gameObjects.Where(o => o.GetComponent<tk2dUIItem>() != null && o.GetComponent<tk2dUIItem>().isUsable && Visible(o) && !InRound(o));
-        show.AppendLine("buttons: " + string.Join(" ", buttons.Select(o => o.name)));
+        show.AppendLine("buttons: " + string.Join(" ", buttons.Select(o => o.name + (Dim(o) ? "(dim)" : string.Empty))));
 
         if (Visible(game.menuHand) && game.menuHand.GetComponent<Animator>().lastTrigger == "Start")
             show.AppendLine("hand: points at " + PointedAt(game.menuHand));
@@ -276,6 +276,13 @@ public class Player
                 show.AppendLine("row 2: " + Row(game.secondRow, ButtonMovingScript.SECOND.Length));
         }
         return show.ToString().TrimEnd();
+    }
+
+    /// <summary>A button drawn faint, as the languages not chosen are.</summary>
+    private static bool Dim(GameObject button)
+    {
+        tk2dSlicedSprite sprite = button.GetComponentInChildren<tk2dSlicedSprite>();
+        return sprite != null && sprite.color.a < 0.5f;
     }
 
     private static int Look(GameObject button)

@@ -45,6 +45,7 @@ public class LevelTests
         Assert.Contains("CompletedCount: 2", show);
         Assert.Contains("TimeBonusCount: 5", show);
         Assert.Equal(3 + 6 + 5, game.Game.hintCount);
+        Assert.Contains("PauseRestart does not respond", game.Run("tap PauseButton", "tap PauseRestart", "tap Resume"));
 
         Assert.Contains("sound: levelUnlocked", game.Run("tap CompletedContinue", "wait 1"));
         show = game.Show();

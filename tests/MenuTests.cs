@@ -21,6 +21,7 @@ public class MenuTests
                 Assert.Contains("1: Niveau 1", show);
                 Assert.Contains("2: Étoiles : 2", show);
                 Assert.Contains("hints: 0   stars: 0", show);
+                Assert.Contains("Spanish(dim) French Italian(dim)", fresh.Run("tap SettingsTab", "show"));
             }
             using (Driver saved = new Driver(new Dictionary<string, object> { ["Language"] = "Italian", ["Hints"] = 12, ["Stars"] = 2 }))
             {
@@ -54,14 +55,17 @@ public class MenuTests
     public void LanguageButtonsRelabelEverythingAndTheChoiceIsRestored()
     {
         using Driver game = new Driver();
-        game.Run("tap SettingsTab", "tap Italian");
+        Assert.Contains("English German(dim)", game.Run("tap SettingsTab", "show"));
+        game.Run("tap Italian");
         Assert.Contains("SoundLabel: Suoni", game.Show());
+        Assert.Contains("Spanish(dim) French(dim) Italian ", game.Show());
         Assert.Equal("GIRAFFA", LanguageControllerScript.Instance.CURRENT_NAMES[0]);
         Assert.Contains("1: Livello 1", game.Run("tap LevelsTab", "show"));
 
         game.Start();
         Assert.Contains("1: Livello 1", game.Show());
         Assert.Equal("GIRAFFA", LanguageControllerScript.Instance.CURRENT_NAMES[0]);
+        Assert.Contains("French(dim) Italian ", game.Run("tap SettingsTab", "show"));
     }
 
     [Fact]

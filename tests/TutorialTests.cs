@@ -37,6 +37,8 @@ public class TutorialTests
         using Driver game = new Driver();
         game.Run("tap WelcomeYes", "tap 1");
         Assert.Contains("TutorialTitle: Spell the name", game.Show());
+        Assert.Contains("QuitText: The tutorial will stop here.", game.Run("tap ExitButton", "show"));
+        game.Run("tap No");
 
         // Round 1: the hand leads to a wrong last letter and its removal; the player ends it.
         for (int step = 0; step < 20 && !ButtonMovingScript.IS_SOLVED; step++)

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's AudioSource and AudioClip (each play is recorded and printed by
-// clip name unless muted), Animator (records triggers and bools; there is no animation),
-// ParticleSystem (Play / Stop state) and BoxCollider.
+// clip name unless muted; pausing and stopping have nothing to do), Animator (records triggers and
+// bools; there is no animation), ParticleSystem (Play / Stop state) and BoxCollider.
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 
@@ -22,8 +22,6 @@ namespace UnityEngine
         public AudioClip clip;
         public bool mute;
 
-        public bool isPlaying { get; private set; }
-
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
             Sound(clip);
@@ -31,23 +29,19 @@ namespace UnityEngine
 
         public void Play()
         {
-            isPlaying = true;
             Sound(clip);
         }
 
         public void Pause()
         {
-            isPlaying = false;
         }
 
         public void UnPause()
         {
-            isPlaying = clip != null;
         }
 
         public void Stop()
         {
-            isPlaying = false;
         }
 
         private void Sound(AudioClip sound)
@@ -61,23 +55,14 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        private readonly List<string> _triggers = new List<string>();
         private readonly Dictionary<string, bool> _bools = new Dictionary<string, bool>();
 
-        /// <summary>Every trigger set, in order.</summary>
-        public IReadOnlyList<string> triggers
-        {
-            get { return _triggers; }
-        }
-
-        public string lastTrigger
-        {
-            get { return _triggers.Count == 0 ? null : _triggers[_triggers.Count - 1]; }
-        }
+        /// <summary>The trigger set last; the host reads a panel's state from it.</summary>
+        public string lastTrigger { get; private set; }
 
         public void SetTrigger(string name)
         {
-            _triggers.Add(name);
+            lastTrigger = name;
         }
 
         public void ResetTrigger(string name)
@@ -87,11 +72,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value)
         {
             _bools[name] = value;
-        }
-
-        public bool GetBool(string name)
-        {
-            return _bools.TryGetValue(name, out bool value) && value;
         }
     }
 

@@ -326,9 +326,8 @@ namespace UnityEngine
             {
                 foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
                 {
-                    if (field.IsNotSerialized || field.IsInitOnly)
-                        continue;
-                    field.SetValue(copy, Remap(field.GetValue(source), map));
+                    if (!field.IsInitOnly)
+                        field.SetValue(copy, Remap(field.GetValue(source), map));
                 }
             }
         }

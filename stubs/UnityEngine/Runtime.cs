@@ -200,11 +200,6 @@ namespace UnityEngine
             return values.TryGetValue(key, out object value) && value is int i ? i : defaultValue;
         }
 
-        public static int GetInt(string key)
-        {
-            return GetInt(key, 0);
-        }
-
         public static string GetString(string key, string defaultValue)
         {
             return values.TryGetValue(key, out object value) && value is string s ? s : defaultValue;
