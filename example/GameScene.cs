@@ -75,15 +75,17 @@ public class GameScene
             else if (field.FieldType == typeof(AudioClip[]))
                 field.SetValue(sounds, new[] { new AudioClip(field.Name), new AudioClip(field.Name), new AudioClip(field.Name) });
         }
-        AudioSource music = Node("Music", null).AddComponent<AudioSource>();
+        music = Node("Music", null).AddComponent<AudioSource>();
         music.clip = new AudioClip("music");
 
         BuildMenu();
         BuildTopBar();
         BuildRoundView();
         BuildPanels();
-        Wire(music);
+        Wire();
     }
+
+    private AudioSource music;
 
     // ---------------------------------------------------------------- menu
 
@@ -417,7 +419,7 @@ public class GameScene
 
     // ---------------------------------------------------------------- the game's controllers
 
-    private void Wire(AudioSource music)
+    private void Wire()
     {
         gameControllerObject = Node("GameController", null);
         LanguageControllerScript language = gameControllerObject.AddComponent<LanguageControllerScript>();
@@ -570,7 +572,12 @@ public class GameScene
         ui.quitText = texts["QuitText"].gameObject;
         ui.restartTitle = texts["RestartTitle"].gameObject;
         ui.restartText = texts["RestartText"].gameObject;
+    }
 
+    /// <summary>Loads the scene; its music plays on awake.</summary>
+    public void Load()
+    {
+        scene.Load();
         music.Play();
     }
 

@@ -29,7 +29,7 @@ public class Player
     public void Start()
     {
         UnityEngine.SceneManagement.Scene.output = output;
-        game.scene.Load();
+        game.Load();
         MainMenuControlScript menu = game.menuScreens.GetComponent<MainMenuControlScript>();
         for (int i = 0; i < 500 && !menu.startEnded; i++)
             Frame();
@@ -260,8 +260,10 @@ public class Player
             show.AppendLine("  " + name + ": " + shown.Replace("\n", " / "));
         }
 
-        IEnumerable<GameObject> buttons = game.scene.gameObjects.Where(o => o.GetComponent<tk2dUIItem>() != null && o.GetComponent<tk2dUIItem>().isUsable && Visible(o) && !InRound(o));
-        show.AppendLine("buttons: " + string.Join(" ", buttons.Select(o => o.name + (Dim(o) ? "(dim)" : string.Empty))));
+        // Greyed-out buttons, which do nothing, are marked (off); faint ones (dim).
+        IEnumerable<GameObject> buttons = game.scene.gameObjects.Where(o => o.GetComponent<tk2dUIItem>() != null && Visible(o) && !InRound(o));
+        show.AppendLine("buttons: " + string.Join(" ", buttons.Select(o => o.name
+            + (o.GetComponent<tk2dUIItem>().isUsable ? string.Empty : "(off)") + (Dim(o) ? "(dim)" : string.Empty))));
 
         if (Visible(game.menuHand) && game.menuHand.GetComponent<Animator>().lastTrigger == "Start")
             show.AppendLine("hand: points at " + PointedAt(game.menuHand));

@@ -113,7 +113,8 @@ public class RoundTests
     public void AHintIsRefusedForWantOfHints()
     {
         using Driver game = Driver.AtPhoto(6, hints: 1);
-        Assert.Contains("Hint1 does not respond", game.Run("tap HintsButton", "tap Hint1"));
+        Assert.Contains("Hint1(off) Hint2(off) Hint3(off)", game.Run("tap HintsButton", "show"));
+        Assert.Contains("Hint1 does not respond", game.Run("tap Hint1"));
         Assert.Equal(1, game.Game.hintCount);
         Assert.Contains("row 1: 1=_", game.Show());
     }
