@@ -252,7 +252,7 @@ public class LevelControllerScript : MonoBehaviour
     {
         alphaScreen.SetActive(true);
         AlphaSpriteController fade = alphaScreen.GetComponent<AlphaSpriteController>();
-        for (float t = 0f; t < 1f; t += Time.deltaTime * 4f)
+        for (float t = 0f; t < 1f; t += Time.deltaTime * 5f)
         {
             fade.alpha = Mathf.Lerp(from, to, t);
             yield return null;
