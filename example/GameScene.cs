@@ -11,14 +11,13 @@ public class GameScene
 {
     public readonly Scene scene;
 
-    public GameObject menu, menuScreens, introScreen, roundView, alphaScreen, hand, menuHand;
+    public GameObject menuScreens, introScreen, roundView, alphaScreen, hand, menuHand;
     public GameObject soundButton, musicButton, hintsPanel, askPanel, creditPanel;
     public tk2dTextMesh hintCount, starCount, timer;
     public GameObject levelList;
     public GameObject[] firstRow = new GameObject[9];
     public GameObject[] secondRow = new GameObject[9];
     public ButtonControllerScript[] stones = new ButtonControllerScript[12];
-    public GameControllerScript game;
     public LevelControllerScript levels;
 
     /// <summary>Panels that an Animator brings in and out, with the triggers that bring them in.</summary>
@@ -26,7 +25,8 @@ public class GameScene
     /// <summary>Parts of a panel shown only after one trigger.</summary>
     public readonly Dictionary<GameObject, string> shownOnlyAfter = new Dictionary<GameObject, string>();
 
-    private GameObject gameControllerObject, uiObject;
+    private GameObject menu, gameControllerObject, uiObject;
+    private GameControllerScript game;
 
     public GameScene()
     {
