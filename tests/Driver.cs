@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
@@ -15,6 +16,12 @@ using Xunit;
 public sealed class Driver : IDisposable
 {
     public readonly string prefs = Path.Combine(Path.GetTempPath(), "quiz-test-" + Guid.NewGuid().ToString("N") + ".json");
+
+    static Driver()
+    {
+        // The machine's language picks the texts of a fresh save: English unless a test says so.
+        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo("en-GB");
+    }
     public Player player;
     private StringWriter output;
 
