@@ -15,7 +15,7 @@ namespace UnityEngine
 
         /// <summary>Game seconds of the current step: the frame's, or fixedDeltaTime inside FixedUpdate.</summary>
         public static float deltaTime { get; internal set; }
-        public static float fixedDeltaTime { get; internal set; } = 0.02f;
+        public static float fixedDeltaTime { get; } = 0.02f;
         public static float time { get; internal set; }
 
         /// <summary>Scales game time, and so every WaitForSeconds; kept within 0..100 as Unity does.</summary>
@@ -152,7 +152,7 @@ namespace UnityEngine
         {
             get
             {
-                if (_main == null || _main.gameObject == null)
+                if (_main == null)
                     _main = SceneManagement.Scene.active?.FindCamera();
                 return _main;
             }
