@@ -487,7 +487,8 @@ public class LevelControllerScript : MonoBehaviour
 
     public void OpenHints()
     {
-        if (!canHint)
+        // The tutorial brings the hints in round 2, where stage 4 ends.
+        if (!canHint || gameController.tutorialStage4)
             return;
         AudioControllerScript.Instance.PlayMenuPositive();
         hintsPanel.SetActive(true);
@@ -535,10 +536,15 @@ public class LevelControllerScript : MonoBehaviour
                 }
             }
         }
-        else if (currentRound == 2 && gameController.tutorialStage4)
+        else if (currentRound == 2 && gameController.tutorialStage9)
         {
+            // Round 2's guided part, from its start also when the round starts again before it ends.
+            gameController.TurnOnTutorial();
+            gameController.tutorialStage1 = false;
+            gameController.tutorialStage2 = false;
             gameController.tutorialStage3 = false;
             gameController.tutorialStage4 = false;
+            ButtonMovingScript.TUTORIAL_SECOND_ROUND_PROGRESS = 1;
             gameController.TutorialScreenIn(LanguageControllerScript.Instance.GetTutorialStage4(), LanguageControllerScript.Instance.GetTutorialStage4Inside());
             gameController.MoveToHintPos();
         }

@@ -41,13 +41,18 @@ public class UIController : MonoBehaviour
 		mainMenu.welcomeScreenAnimator.SetTrigger("Out");
 	}
 
-	/// <summary>
-	/// Turns the tutorial off for this run.
-	/// </summary>
 	public void TutorialNo()
 	{
 		AudioControllerScript.Instance.PlayMenuPositive();
 		mainMenu.welcomeScreenAnimator.SetTrigger("Out");
+		EndTutorial();
+	}
+
+	/// <summary>
+	/// Turns the tutorial off for this run.
+	/// </summary>
+	private void EndTutorial()
+	{
 		GameControllerScript game = GameControllerScript.Instance;
 		game.tutorial = false;
 		game.tutorialStage1 = false;
@@ -109,7 +114,12 @@ public class UIController : MonoBehaviour
 		if (_bAskRestart)
 			levelController.RestartRound();
 		else
+		{
+			// The question said that quitting stops the tutorial.
+			if (GameControllerScript.Instance.tutorial)
+				EndTutorial();
 			levelController.QuitToMenu();
+		}
 	}
 
 	public void AskNo()

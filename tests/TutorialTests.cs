@@ -11,8 +11,10 @@ public class TutorialTests
             game.tutorialStage6, game.tutorialStage7, game.tutorialStage8, game.tutorialStage9 };
     }
 
-    [Fact]
-    public void TheWelcomeQuestionsNoEndsTheTutorial()
+    [Theory]
+    [InlineData("tap WelcomeNo")]
+    [InlineData("tap WelcomeYes", "tap 1", "wait 1", "tap ExitButton", "tap Yes")]
+    public void TheWelcomeQuestionsNoOrAQuitEndsTheTutorial(params string[] end)
     {
         using Driver game = new Driver();
         string show = game.Show();
@@ -20,7 +22,8 @@ public class TutorialTests
         Assert.Contains("hand: points at 1", show);
         Assert.True(game.Game.tutorial);
 
-        show = game.Run("tap WelcomeNo", "wait 1", "show");
+        game.Run(end);
+        show = game.Run("wait 1", "show");
         Assert.DoesNotContain("WelcomePanel", show);
         Assert.DoesNotContain("hand:", show);
         Assert.False(game.Game.tutorial);
@@ -37,6 +40,7 @@ public class TutorialTests
         using Driver game = new Driver();
         game.Run("tap WelcomeYes", "tap 1");
         Assert.Contains("TutorialTitle: Spell the name", game.Show());
+        Assert.DoesNotContain("HintsPanel", game.Run("tap HintsButton", "show"));
         Assert.Contains("QuitText: The tutorial will stop here.", game.Run("tap ExitButton", "show"));
         game.Run("tap No");
 
@@ -53,12 +57,18 @@ public class TutorialTests
         // Round 2: the hand leads through the three hints and the taps between them.
         game.Run("tap NextButton");
         Assert.Contains("TutorialTitle: Time is running", game.Show());
+        // A restart midway starts the guided part again.
+        for (int step = 0; step < 3; step++)
+            game.Run("tap " + PointedAt(game), "wait 1");
+        game.Run("tap PauseButton", "tap PauseRestart", "tap Yes", "wait 1");
+        Assert.Contains("TutorialTitle: Time is running", game.Show());
+        Assert.Equal("HintsButton", PointedAt(game));
         for (int step = 0; step < 20 && !ButtonMovingScript.IS_SOLVED; step++)
             game.Run("tap " + PointedAt(game), "wait 1");
         game.Run("wait 3");
         Assert.True(ButtonMovingScript.IS_SOLVED);
         Assert.All(Stages(game.Game), Assert.False);
-        Assert.Equal(40 - 2 - 5 - 10 + 3, game.Game.hintCount);
+        Assert.Equal(40 - 2 - 2 - 5 - 10 + 3, game.Game.hintCount);
     }
 
     private static string PointedAt(Driver game)
