@@ -24,6 +24,10 @@ public class GameScene
     public readonly Dictionary<GameObject, string[]> animatedPanels = new Dictionary<GameObject, string[]>();
     /// <summary>Parts of a panel shown only after one trigger.</summary>
     public readonly Dictionary<GameObject, string> shownOnlyAfter = new Dictionary<GameObject, string>();
+    /// <summary>Buttons seen only with one look; the others are blank.</summary>
+    public readonly Dictionary<GameObject, int> shownWithLook = new Dictionary<GameObject, int>();
+    /// <summary>Panels that cover the screen, frontmost first: while one is up, a tap reaches only its buttons.</summary>
+    public GameObject[] coveringPanels;
 
     private GameObject menu, gameControllerObject, uiObject;
     private GameControllerScript game;
@@ -298,7 +302,7 @@ public class GameScene
 
     // ---------------------------------------------------------------- panels
 
-    private GameObject correctPanel, wrongPanel, completedPanel, tutorialPanel, welcomePanel, pausePanel;
+    private GameObject correctPanel, wrongPanel, completedPanel, tutorialPanel, welcomePanel, pausePanel, restartButton, continueButton;
     private GameObject[] hintButtons = new GameObject[3];
 
     private void BuildPanels()
@@ -328,10 +332,20 @@ public class GameScene
         Node("CorrectParticles", correctPanel).AddComponent<ParticleSystem>();
         Sprite("Shine", correctPanel, 0, 0);
         shownOnlyAfter[Text("TimeOutTitle", correctPanel, 0, 1.6f).gameObject] = "EndIn";
-        // One button after a time-out: restart, or in the daily continue (its look set by the game).
-        GameObject timeOutButton = Button("TimeOutButton", correctPanel, 0, -1.6f, null, "TimeOutButton");
-        Text("RestartLabel", timeOutButton, 0, 0);
-        shownOnlyAfter[timeOutButton] = "EndIn";
+        // After a time-out the game shows one button: restart, or in the daily continue, which
+        // stays active for the game to give it its look (sprite 11). The time-out clip starts
+        // with neither.
+        restartButton = Button("RestartButton", correctPanel, 0, -1.6f, null, "TimeOutButton");
+        Text("RestartLabel", restartButton, 0, 0);
+        shownOnlyAfter[restartButton] = "EndIn";
+        continueButton = Button("ContinueButton", correctPanel, 0, -1.6f, null, "TimeOutButton");
+        shownOnlyAfter[continueButton] = "EndIn";
+        shownWithLook[continueButton] = 11;
+        correctPanel.GetComponent<Animator>().clips["EndIn"] = () =>
+        {
+            restartButton.SetActive(false);
+            continueButton.GetComponentInChildren<tk2dSlicedSprite>().SetSprite(0);
+        };
         animatedPanels[correctPanel] = new[] { "In", "EndIn" };
 
         wrongPanel = Node("WrongPanel", panels, 0, 5.6f);
@@ -394,6 +408,7 @@ public class GameScene
         Text("YesLabel", Button("Yes", askPanel, -1.5f, -0.6f, null, "AskYes"), 0, 0);
         Text("NoLabel", Button("No", askPanel, 1.5f, -0.6f, null, "AskNo"), 0, 0);
         askPanel.SetActive(false);
+        coveringPanels = new[] { askPanel, pausePanel };
 
         creditPanel = Button("CreditPanel", panels, 0, 3.2f, null, "HideCredit");
         creditPanel.AddComponent<LicenseSetter>().textMesh = Text("CreditText", creditPanel, 0, 0, 120);
@@ -546,7 +561,8 @@ public class GameScene
         game.mainMusic = music;
         game.hintTimeRewardPos = Find(completedPanel, "TimeBonusSpot").transform;
         game.hintTimeReward = texts["TimeBonusHints"];
-        game.restartButton = game.continueButton = Find(correctPanel, "TimeOutButton");
+        game.restartButton = restartButton;
+        game.continueButton = continueButton;
 
         moving.firstRow = firstRow;
         moving.secondRow = secondRow;

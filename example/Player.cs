@@ -119,6 +119,12 @@ public class Player
     {
         // A release goes to the object pressed, wherever the finger has gone since.
         GameObject target = !down && pressed != null && pressed.name == name ? pressed : Target(name);
+        GameObject cover = game.coveringPanels.FirstOrDefault(Visible);
+        if (target != null && cover != null && !GameScene.IsUnder(target, cover))
+        {
+            output.WriteLine(name + " is behind " + cover.name);
+            target = null;
+        }
         pressed = down && !up ? target : null;
         if (target == null)
             return;
@@ -219,6 +225,8 @@ public class Player
             if (game.animatedPanels.TryGetValue(t.gameObject, out string[] up) && !up.Contains(t.GetComponent<Animator>().lastTrigger))
                 return false;
             if (game.shownOnlyAfter.TryGetValue(t.gameObject, out string trigger) && t.parent.GetComponent<Animator>().lastTrigger != trigger)
+                return false;
+            if (game.shownWithLook.TryGetValue(t.gameObject, out int look) && Look(t.gameObject) != look)
                 return false;
         }
         return true;

@@ -67,15 +67,25 @@ public class DailyTests
     }
 
     [Fact]
-    public void ATimeOutEndsTheDailyWithAContinueButton()
+    public void ATimeOutEndsTheDailyWithAContinueButtonBetweenTwoLevelTimeOuts()
     {
         using Driver game = Ready();
-        game.Run("tap DailyButton", "wait 92");
-        Assert.Equal(11, game.Game.continueButton.GetComponentInChildren<tk2dSlicedSprite>().spriteId);
-        game.Run("tap TimeOutButton", "wait 2");
+        game.Run("tap LevelsTab");
+        game.TapLevel(2);
+        game.Run("wait 92", "tap ExitButton", "tap Yes", "wait 1", "tap DailyTab");
+        string show = game.Run("tap DailyButton", "wait 92", "show");
+        Assert.Contains("ContinueButton", show);
+        Assert.DoesNotContain("Restart", show);
+        game.Run("tap ContinueButton", "wait 2");
         Assert.Contains("screen: menu, daily", game.Show());
         Assert.False(game.Game.dailyActive);
         Assert.Single(NotificationManager.scheduled);
+
+        game.Run("tap LevelsTab");
+        game.TapLevel(2);
+        show = game.Run("wait 92", "show");
+        Assert.Contains("RestartButton: Restart", show);
+        Assert.DoesNotContain("ContinueButton", show);
     }
 
     [Fact]

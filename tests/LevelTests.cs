@@ -91,10 +91,13 @@ public class LevelTests
     public void RestartFromThePauseMenuAsksThenPlaysTheRoundAgain()
     {
         using Driver game = Driver.AtPhoto(6);
-        game.Run("tap " + game.TrayStone(s => s == "S"), "wait 10", "tap PauseButton", "tap PauseRestart");
+        game.Run("tap " + game.TrayStone(s => s == "S"), "wait 10", "tap PauseButton");
+        Assert.Contains("HintsButton is behind PausePanel", game.Run("tap HintsButton"));
+        game.Run("tap PauseRestart");
         string show = game.Show();
         Assert.Contains("RestartTitle: Restart the round?", show);
         Assert.Contains("panels: PausePanel, AskPanel", show);
+        Assert.Contains("Resume is behind AskPanel", game.Run("tap Resume"));
         Assert.Contains("row 1: 1=S", game.Run("tap No", "show"));
         show = game.Run("tap PauseRestart", "tap Yes", "show");
         Assert.DoesNotContain("AskPanel", show);

@@ -61,10 +61,11 @@ public class RoundTests
         string show = game.Run("wait 11", "show");
         Assert.Contains("sound: gameOver", show);
         Assert.Contains("TimeOutTitle: Time's up!", show);
-        Assert.Contains("TimeOutButton: Restart", show);
+        Assert.Contains("RestartButton: Restart", show);
+        Assert.DoesNotContain("ContinueButton", show);
         Assert.Contains("stones: \n", show);
 
-        show = game.Run("tap TimeOutButton", "show");
+        show = game.Run("tap RestartButton", "show");
         Assert.DoesNotContain("TimeOutTitle", show);
         Assert.Contains("timer: 1:30", show);
         Assert.Equal("SUSHI", LevelControllerScript.firstName);

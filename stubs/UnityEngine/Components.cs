@@ -60,9 +60,14 @@ namespace UnityEngine
         /// <summary>The trigger set last; the host reads a panel's state from it.</summary>
         public string lastTrigger { get; private set; }
 
+        /// <summary>What a trigger's clip does to the objects it animates, as the scene sets it.</summary>
+        public readonly Dictionary<string, System.Action> clips = new Dictionary<string, System.Action>();
+
         public void SetTrigger(string name)
         {
             lastTrigger = name;
+            if (clips.TryGetValue(name, out System.Action clip))
+                clip();
         }
 
         public void ResetTrigger(string name)
