@@ -155,8 +155,7 @@ public class ButtonMovingScript : MonoBehaviour
             return;
         }
 
-        // Turns the combined index into a row slot. When every slot is full, neither branch runs
-        // and endPoint keeps its previous value.
+        // Turns the combined index into a row slot. When every slot is full, the tap does nothing.
         if (nextPosition < FIRST.Length)
         {
             endPoint = firstRow[nextPosition].transform.position;
@@ -164,6 +163,10 @@ public class ButtonMovingScript : MonoBehaviour
         else if (nextPosition < FIRST.Length + SECOND.Length)
         {
             endPoint = secondRow[nextPosition - FIRST.Length].transform.position;
+        }
+        else
+        {
+            return;
         }
 
         // A stone that already sits in a slot is not moved again. The slot bookkeeping below still
@@ -199,18 +202,8 @@ public class ButtonMovingScript : MonoBehaviour
         // is checked.
         LevelControllerScript.AddedLetter = true;
         FindNextPosition();
+        // IsSolved drops the stones and plays their sound on a correct answer.
         IsSolved();
-
-        // IsSolved already drops the stones on a correct answer, so this can drop them and play
-        // the sound a second time.
-        if (IS_SOLVED)
-        {
-            AudioControllerScript.Instance.PlayRocksFallDown();
-            for (int i = 0; i < letters.Length; i++)
-            {
-                letters[i].MoveDown();
-            }
-        }
     }
 
     public void MoveGameObjectBack()
@@ -334,7 +327,7 @@ public class ButtonMovingScript : MonoBehaviour
             {
                 if (firstWord[i] != -2)
                 {
-                    if (firstWord[i] == -1 || letters[firstWord[i]].GetComponentInChildren<tk2dTextMesh>().text != LevelControllerScript.firstName[i].ToString())
+                    if (firstWord[i] == -1 || letters[firstWord[i]].GetComponentInChildren<tk2dTextMesh>().text != LevelControllerScript.CellText(LevelControllerScript.firstName, i))
                     {
                         for (int j = 0; j < letters.Length; j++)
                         {
@@ -475,7 +468,7 @@ public class ButtonMovingScript : MonoBehaviour
             {
                 if (secondWord[i] != -2)
                 {
-                    if (secondWord[i] == -1 || letters[secondWord[i]].GetComponentInChildren<tk2dTextMesh>().text != LevelControllerScript.secondName[i].ToString())
+                    if (secondWord[i] == -1 || letters[secondWord[i]].GetComponentInChildren<tk2dTextMesh>().text != LevelControllerScript.CellText(LevelControllerScript.secondName, i))
                     {
                         for (int j = 0; j < letters.Length; j++)
                         {
@@ -852,7 +845,7 @@ public class ButtonMovingScript : MonoBehaviour
             }
             if (secondWord[i] == -2)
             {
-                secondRowString += LevelControllerScript.secondName[i];
+                secondRowString += LevelControllerScript.CellText(LevelControllerScript.secondName, i);
             }
         }
 
@@ -1249,7 +1242,7 @@ public class ButtonMovingScript : MonoBehaviour
                         {
                             if (Vector2.Distance(letters[j].transform.localPosition, letters[j].starterPosition.localPosition) < 1f)
                             {
-                                if (letters[j].GetComponentInChildren<tk2dTextMesh>().text == LevelControllerScript.secondName[nextPosition - LevelControllerScript.firstName.Length].ToString() + LevelControllerScript.secondName[nextPosition - LevelControllerScript.firstName.Length + 1].ToString())
+                                if (letters[j].GetComponentInChildren<tk2dTextMesh>().text == LevelControllerScript.secondName[nextPosition - FIRST.Length].ToString() + LevelControllerScript.secondName[nextPosition - FIRST.Length + 1].ToString())
                                 {
                                     letters[j].MoveToPosition(secondRow[nextPosition - firstNameRaw.Length].transform.position);
                                     SECOND[nextPosition - FIRST.Length] = true;
@@ -1266,9 +1259,9 @@ public class ButtonMovingScript : MonoBehaviour
                             if (Vector2.Distance(letters[j].transform.localPosition, letters[j].starterPosition.localPosition) < 1f)
                             {
                                 //if name is correcct place to positon
-                                if (letters[j].GetComponentInChildren<tk2dTextMesh>().text == secondNameRaw[nextPosition - LevelControllerScript.firstName.Length].ToString())
+                                if (letters[j].GetComponentInChildren<tk2dTextMesh>().text == secondNameRaw[nextPosition - FIRST.Length].ToString())
                                 {
-                                    letters[j].MoveToPosition(secondRow[nextPosition - LevelControllerScript.firstName.Length].transform.position);
+                                    letters[j].MoveToPosition(secondRow[nextPosition - FIRST.Length].transform.position);
                                     SECOND[nextPosition - FIRST.Length] = true;
                                     secondWord[nextPosition - FIRST.Length] = j;
                                     FindNextPosition();

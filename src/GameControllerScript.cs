@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.SimpleAndroidNotifications;
 using System.Text;
+using System.Globalization;
 
 public class GameControllerScript : MonoBehaviour
 {
@@ -204,12 +205,13 @@ public class GameControllerScript : MonoBehaviour
         {
 
             // Language strings have the form "text~scale". The part after '~' sets the text mesh
-            // scale. If it does not parse, TryParse sets range to 0.
+            // scale. If it does not parse, the mesh keeps its scale.
             string[] str; float range = 1f; bool success = false;
             str = LanguageControllerScript.Instance.GetHints().Split('~');
-            success = float.TryParse(str[1], out range);
+            success = float.TryParse(str[1], NumberStyles.Float, CultureInfo.InvariantCulture, out range);
             timerMesh.text = str[0];
-            timerMesh.transform.localScale = new Vector3(range, range, 1f);
+            if (success)
+                timerMesh.transform.localScale = new Vector3(range, range, 1f);
             // Sprite 42 marks the daily as available and 49 as on cooldown. Update and
             // DailyCompleted test for 49.
             dailyGraphics.GetComponent<tk2dSlicedSprite>().SetSprite(42);
@@ -224,9 +226,10 @@ public class GameControllerScript : MonoBehaviour
 
             string[] str; float range = 1f; bool success = false;
             str = LanguageControllerScript.Instance.GetHints().Split('~');
-            success = float.TryParse(str[1], out range);
+            success = float.TryParse(str[1], NumberStyles.Float, CultureInfo.InvariantCulture, out range);
             timerMesh.text = str[0];
-            timerMesh.transform.localScale = new Vector3(range, range, 1f);
+            if (success)
+                timerMesh.transform.localScale = new Vector3(range, range, 1f);
             dailyGraphics.GetComponent<tk2dSlicedSprite>().SetSprite(49);
             dailyGraphics.transform.GetChild(0).gameObject.SetActive(false);
             dailyGraphics.GetComponent<Animator>().SetTrigger("Exit");
@@ -539,7 +542,7 @@ public class GameControllerScript : MonoBehaviour
 
 			range = 1f; success = false;
 			b = LanguageControllerScript.Instance.GetReadyIn().Split('~');
-			success = float.TryParse(b[1], out range);
+			success = float.TryParse(b[1], NumberStyles.Float, CultureInfo.InvariantCulture, out range);
 			timerMesh.transform.localScale = new Vector3(range, range, 1f);
 			timerMesh.text = b[0] + " " + str;
 			// maxChars is set to fit the label, a space and the time, so tk2d does not cut off the
@@ -570,7 +573,7 @@ public class GameControllerScript : MonoBehaviour
 		// applied here.
 		range = 1f; success = false;
 		b = LanguageControllerScript.Instance.GetHints().Split('~');
-		success = float.TryParse(b[1], out range);
+		success = float.TryParse(b[1], NumberStyles.Float, CultureInfo.InvariantCulture, out range);
 		timerMesh.text = b[0];
 
         dailyActive = true;
@@ -1054,8 +1057,8 @@ public class GameControllerScript : MonoBehaviour
 
 
     /// <summary>
-    /// Both text children get maxChars from the length of the second raw string, including its
-    /// "~scale" suffix. The first line's maxChars therefore depends on the second string's length.
+    /// The first text child gets maxChars from its own text, the second from the second raw
+    /// string, including its "~scale" suffix.
     /// </summary>
     public void TutorialScreenIn()
     {
@@ -1063,15 +1066,16 @@ public class GameControllerScript : MonoBehaviour
 		string[] str; float range = 1f; bool success = false;
 		string tutorialString = LanguageControllerScript.Instance.GetTutorialStage1();
 		str = tutorialString.Split('~');
-		success = float.TryParse(str[1], out range);
+		success = float.TryParse(str[1], NumberStyles.Float, CultureInfo.InvariantCulture, out range);
 		tutorialScreen.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = str[0];
+		tutorialScreen.transform.GetChild(0).GetComponent<tk2dTextMesh>().maxChars = str[0].Length;
 		if(success)
 			tutorialScreen.transform.GetChild(0).transform.localScale = new Vector3(range, range, 1f);
 
 		tutorialString = LanguageControllerScript.Instance.GetTutorialStage1Inside();
 		range = 1f; success = false;
 		str = tutorialString.Split('~');
-		success = float.TryParse(str[1], out range);
+		success = float.TryParse(str[1], NumberStyles.Float, CultureInfo.InvariantCulture, out range);
 		tutorialScreen.transform.GetChild(1).GetComponent<tk2dTextMesh>().text = str[0];
 		if(success)
 			tutorialScreen.transform.GetChild(1).transform.localScale = new Vector3(range, range, 1f);
@@ -1079,7 +1083,6 @@ public class GameControllerScript : MonoBehaviour
 
         tutorialScreen.GetComponent<Animator>().SetTrigger("In");
         tutorialIntroIn = true;
-		tutorialScreen.transform.GetChild(0).GetComponent<tk2dTextMesh>().maxChars = tutorialString.Length;
 		tutorialScreen.transform.GetChild(1).GetComponent<tk2dTextMesh>().maxChars = tutorialString.Length;
 	}
 
@@ -1091,7 +1094,7 @@ public class GameControllerScript : MonoBehaviour
     {
 		string[] str; float range = 1f; bool success = false;
         str = text.Split('~');
-        success = float.TryParse(str[1], out range);
+        success = float.TryParse(str[1], NumberStyles.Float, CultureInfo.InvariantCulture, out range);
         tutorialScreen.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = str[0];
 		tutorialScreen.transform.GetChild(0).GetComponent<tk2dTextMesh>().maxChars = str[0].Length;
         if(success)
@@ -1101,7 +1104,7 @@ public class GameControllerScript : MonoBehaviour
         {
             range = 1f; success = false;
             str = text2.Split('~');
-            success = float.TryParse(str[1], out range);
+            success = float.TryParse(str[1], NumberStyles.Float, CultureInfo.InvariantCulture, out range);
             tutorialScreen.transform.GetChild(1).GetComponent<tk2dTextMesh>().text = str[0];
 			tutorialScreen.transform.GetChild(1).GetComponent<tk2dTextMesh>().maxChars = str[0].Length;
             if(success)

@@ -75,8 +75,6 @@ public class HandControllerScript : MonoBehaviour {
 				{
 					moveToNext = false; 
 					anim.SetTrigger("Start");
-					// Timer resets only on arrival; a move cancelled earlier keeps its elapsed
-					// time for the next call.
 					timer = 0; 
 				}
 			}
@@ -177,6 +175,7 @@ public class HandControllerScript : MonoBehaviour {
 		
 		movingNext = false;
 		moveToNext = true;
+		timer = 0;
 		moveToSecondHint = false;
 		moveHint = false;
 

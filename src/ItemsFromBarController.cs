@@ -191,6 +191,8 @@ public class ItemsFromBarController : MonoBehaviour {
 		textIn = false;  
 
 		text.color = new Color(0, 0.68f, 0.17f, 0);
+		if(isStar)
+			text2.color = new Color(1, 0.85f, 0.4f, 0);
 
 		// Activated before moving, since OnEnable clears flags but keeps the position set here.
 		gameObject.SetActive(true);

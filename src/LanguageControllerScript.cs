@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class LanguageControllerScript : MonoBehaviour
 {
@@ -189,7 +190,7 @@ public class LanguageControllerScript : MonoBehaviour
 		}
 		set 
 		{
-			if(LanguageControllerScript._instance != null)
+			if(LanguageControllerScript._instance == null)
 			{
 				LanguageControllerScript._instance = value;
 			}
@@ -729,7 +730,7 @@ public class LanguageControllerScript : MonoBehaviour
 	    float btnScale = 1;
 	    bool btnScaleChange = false;
 
-	    btnScaleChange = splits.Length > 1 && float.TryParse(splits[1], out btnScale);
+	    btnScaleChange = splits.Length > 1 && float.TryParse(splits[1], NumberStyles.Float, CultureInfo.InvariantCulture, out btnScale);
 
 		// The config stores line breaks as the two characters "/n", and they become real newlines
 		// here.

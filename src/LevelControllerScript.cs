@@ -368,6 +368,17 @@ public class LevelControllerScript : MonoBehaviour
     }
 
     /// <summary>
+    /// The text of a row's cell, as its stone carries it.
+    /// </summary>
+    public static string CellText(string row, int cell)
+    {
+        int i = 0;
+        for (int c = 0; c < cell; c++)
+            i += row[i] == '\'' ? 2 : 1;
+        return row[i] == '\'' ? row.Substring(i, 2) : row[i].ToString();
+    }
+
+    /// <summary>
     /// A letter's slot is shown, a space's slot and the slots past the row are not.
     /// </summary>
     static int SetSlots(GameObject[] slots, string row)

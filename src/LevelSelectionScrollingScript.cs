@@ -23,8 +23,8 @@ public class LevelSelectionScrollingScript : MonoBehaviour {
 
             Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             // X is forced to 0 so the list never drifts sideways; Y is the start height plus the
-            // pointer's world Y.
-            Vector3 pos = new Vector3(0f, begin.y + mousePos.y, begin.z);
+            // pointer's world Y travel since the press.
+            Vector3 pos = new Vector3(0f, begin.y + mousePos.y - Camera.main.ScreenToWorldPoint(dragOrigin).y, begin.z);
 
             transform.position = pos;
 		}

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 
 
 /// <summary>
@@ -41,7 +42,8 @@ public class MainMenuControlScript : MonoBehaviour
     {
         startEnded = false;
         // Tab slide state per button: -1 left of the current tab, 0 current, 1 right. Start
-        // assumes screen 0 is selected, so buttons 0 and 1 sit left and 3 and 4 sit right.
+        // selects screen 0, so buttons 0 and 1 sit left and 3 and 4 sit right.
+        currScreen = 0;
         positions[0] = -1;
         positions[1] = -1;
         positions[2] = 0;
@@ -585,15 +587,15 @@ public class MainMenuControlScript : MonoBehaviour
 			if (GameControllerScript.Instance.dailyActive)
 			{
 				// The hint string is expected in the form "text~scale". Without a "~", s[1] throws
-				// an exception. If the scale does not parse, TryParse leaves it at 0, which
-				// shrinks the timer text to nothing.
+				// an exception. If the scale does not parse, the timer text keeps its scale.
 				string[] s = LanguageControllerScript.Instance.GetHints().Split('~');
 
 				float scale = 1;
 				bool verif = false;
-				verif = float.TryParse(s[1], out scale);
+				verif = float.TryParse(s[1], NumberStyles.Float, CultureInfo.InvariantCulture, out scale);
 				timerMesh.text = s[0];
-				timerMesh.transform.localScale = new Vector3(scale, scale, 1);
+				if (verif)
+					timerMesh.transform.localScale = new Vector3(scale, scale, 1);
 
 				dailyGraphics.GetComponent<Animator>().ResetTrigger("Exit");
 				dailyGraphics.GetComponent<tk2dSlicedSprite>().SetSprite(42);

@@ -23,14 +23,15 @@ public class MainMenuScript : MonoBehaviour
     private float screenWidth = 9.7f;
     private float speed = 10f;
     /// <summary>
-    /// Screen index in -2..2; static, so it is shared by every instance and keeps its value when a
-    /// new instance starts.
+    /// Screen index in -2..2; static, so it is shared by every instance. Awake sets it back to the
+    /// middle with the anchor.
     /// </summary>
     public static int currScreen = 0;
 
     void Awake()
     {
         middleCentre_Anchor.transform.position = new Vector2(0, 0);
+        currScreen = 0;
     }
 
     void Start()
@@ -69,9 +70,9 @@ public class MainMenuScript : MonoBehaviour
         Vector3 currentPosition = bottomButtonsGraphics[index].transform.localScale;
 
         float t = 0f;
-        // Ends only when x equals the target exactly; Lerp clamps t at 1, so the loop reaches the
-        // exact value once t passes 1.
-        while (bottomButtonsGraphics[index].transform.localScale.x != scale)
+        // Ends when x equals the target exactly or t passes 1, where Lerp clamps and gives the
+        // exact value, so a newer run with another target is not fought forever.
+        while (bottomButtonsGraphics[index].transform.localScale.x != scale && t < 1f)
         {
             t += step;
             bottomButtonsGraphics[index].transform.localScale = Vector3.Lerp(currentPosition, new Vector3(scale, scale, 1f), t);
@@ -102,7 +103,7 @@ public class MainMenuScript : MonoBehaviour
 
         float t = 0f;
         // Exact comparison; it ends once t reaches 1 and Lerp returns the target itself.
-        while (bottomButtonsGraphics[index].transform.localPosition != targetPosition)
+        while (bottomButtonsGraphics[index].transform.localPosition != targetPosition && t < 1f)
         {
             t += step;
             bottomButtonsGraphics[index].transform.localPosition = Vector3.Lerp(currentPosition, targetPosition, t);
@@ -224,8 +225,8 @@ public class MainMenuScript : MonoBehaviour
 
         float t = 0f;
         // A new slide started during a running one means two coroutines set the same position
-        // until both finish.
-        while (middleCentre_Anchor.transform.position != targetPosition)
+        // until t passes 1 in each, so the later one ends last, on its own target.
+        while (middleCentre_Anchor.transform.position != targetPosition && t < 1f)
         {
             t += step;
             middleCentre_Anchor.transform.position = Vector3.Lerp(currentPosition, targetPosition, t);

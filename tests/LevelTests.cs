@@ -24,6 +24,10 @@ public class LevelTests
         string show = game.Run("drag up", "drag up", "drag up", "drag up", "drag up", "show");
         Assert.Contains("  30: Stars: 58", show);
         Assert.DoesNotContain("  1: ", show);
+        // A finger held still on a button leaves the list where it is.
+        float held = game.player.game.levelList.transform.position.y;
+        game.Run("press 30", "wait 1", "release 30");
+        Assert.Equal(held, game.player.game.levelList.transform.position.y);
         game.Run("tap SettingsTab");
         float y = game.player.game.levelList.transform.position.y;
         game.Run("drag down", "tap LevelsTab");

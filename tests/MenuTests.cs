@@ -9,10 +9,10 @@ public class MenuTests
     [Fact]
     public void StartShowsTheLevelListInTheMachineLanguageUnlessOneIsSaved()
     {
-        CultureInfo before = CultureInfo.CurrentUICulture;
+        CultureInfo before = CultureInfo.CurrentUICulture, numbers = CultureInfo.CurrentCulture;
         try
         {
-            CultureInfo.CurrentUICulture = new CultureInfo("fr-FR");
+            CultureInfo.CurrentUICulture = CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
             using (Driver fresh = new Driver())
             {
                 string show = fresh.Show();
@@ -22,6 +22,12 @@ public class MenuTests
                 Assert.Contains("2: Étoiles : 2", show);
                 Assert.Contains("hints: 0   stars: 0", show);
                 Assert.Contains("Spanish(dim) French Italian(dim)", fresh.Run("tap SettingsTab", "show"));
+
+                // The texts' size factors are written with a decimal point, whatever the machine's numbers.
+                Assert.Equal(0.8f, fresh.player.game.Find(fresh.player.game.menuScreens, "InstructionsText").transform.localScale.x);
+                Assert.Equal(0.7f, fresh.Game.timerMesh.transform.localScale.x);
+                fresh.Run("tap WelcomeYes");
+                Assert.Equal(0.9f, fresh.Game.tutorialScreen.transform.GetChild(0).localScale.x);
             }
             using (Driver saved = new Driver(new Dictionary<string, object> { ["Language"] = "Italian", ["Hints"] = 12, ["Stars"] = 2 }))
             {
@@ -34,6 +40,7 @@ public class MenuTests
         finally
         {
             CultureInfo.CurrentUICulture = before;
+            CultureInfo.CurrentCulture = numbers;
         }
     }
 

@@ -30,6 +30,10 @@ public class RoundTests
         game.FillWrong();
         Assert.Contains("panels: WrongPanel", game.Show());
         Assert.False(ButtonMovingScript.IS_SOLVED);
+
+        // With every slot full, a tray stone stays where it is.
+        game.Run("tap " + game.TrayStone(s => true), "wait 1");
+        Assert.Equal(7, game.player.game.stones.Count(s => s.IsInStarter()));
     }
 
     [Fact]
@@ -82,6 +86,15 @@ public class RoundTests
         Assert.Equal(18, game.Game.hintCount);
         Assert.Equal(-2, ButtonMovingScript.firstWord[0]);
         Assert.Equal(18, PlayerPrefsInt("Hints"));
+
+        // A right stone of two letters is kept; the hint goes to the first free slot after it.
+        using Driver apostrophe = Driver.AtPhoto(25, hints: 20);
+        foreach (string letter in LevelControllerScript.NameStones(LevelControllerScript.firstName, ""))
+            apostrophe.Run("tap " + apostrophe.TrayStone(s => s == letter));
+        apostrophe.Run("tap HintsButton", "tap Hint1", "wait 2");
+        Assert.Contains("9='S", apostrophe.Show());
+        Assert.Contains("row 2: 10=P 11=_", apostrophe.Show());
+        Assert.NotEqual(-2, ButtonMovingScript.firstWord[8]);
     }
 
     [Fact]
