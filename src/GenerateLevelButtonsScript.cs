@@ -34,9 +34,9 @@ public class GenerateLevelButtonsScript : MonoBehaviour
 			GameObject bt;
 			bt = Instantiate(prefabButton) as GameObject;
 			
-			// Names start at "4", so the first spawned button reads as level 4 whatever
-			// alreadySpawnedButtons holds.
-			bt.name = (i + 4).ToString(); 
+			// Names go on from the buttons already in the scene, so with three the first spawned
+			// button reads as level 4.
+			bt.name = (i + alreadySpawnedButtons + 1).ToString(); 
 			bt.transform.parent = transform; 
 			bt.transform.localScale = new Vector3(1, 1, 1);
 
