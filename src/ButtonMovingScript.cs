@@ -92,12 +92,12 @@ public class ButtonMovingScript : MonoBehaviour
 
         // Lays the stones out in two rows of letters.Length / 2. With 12 stones, x runs -4.9,
         // -3.5, -2.1, -0.7, 0.7, 2.1 at y 0.9 for the top row and at y -0.7 for the bottom row.
-        float f = -4.9f;
+        float x = -4.9f;
         for (int i = 0; i < letters.Length / 2; i++)
         {
-            letters[i].transform.localPosition = new Vector3(f, 0.9f, -0.5f);
-            letters[i + letters.Length / 2].transform.localPosition = new Vector3(f, -0.7f, -0.5f);
-            f += 1.4f;
+            letters[i].transform.localPosition = new Vector3(x, 0.9f, -0.5f);
+            letters[i + letters.Length / 2].transform.localPosition = new Vector3(x, -0.7f, -0.5f);
+            x += 1.4f;
         }
     }
 
@@ -619,7 +619,7 @@ public class ButtonMovingScript : MonoBehaviour
 
         // Set when at least one correct stone was locked, so the lock sound plays only if
         // something changed.
-        bool pom = false;
+        bool anyLocked = false;
 
         if (GameControllerScript.Instance.wrongAnswerIn)
         {
@@ -646,7 +646,7 @@ public class ButtonMovingScript : MonoBehaviour
                         {
                             letters[firstWord[i]].GetComponentInChildren<tk2dSlicedSprite>().color = new Color32(106, 116, 118, 255);
                             firstWord[i] = -2;
-                            pom = true;
+                            anyLocked = true;
                         }
                     }
                     else
@@ -666,7 +666,7 @@ public class ButtonMovingScript : MonoBehaviour
                         {
                             letters[firstWord[i]].GetComponentInChildren<tk2dSlicedSprite>().color = new Color32(106, 116, 118, 255);
                             firstWord[i] = -2;
-                            pom = true;
+                            anyLocked = true;
                         }
                     }
                 }
@@ -683,7 +683,7 @@ public class ButtonMovingScript : MonoBehaviour
                     {
                         letters[firstWord[i]].GetComponentInChildren<tk2dSlicedSprite>().color = new Color32(106, 116, 118, 255);
                         firstWord[i] = -2;
-                        pom = true;
+                        anyLocked = true;
                     }
                 }
             }
@@ -708,7 +708,7 @@ public class ButtonMovingScript : MonoBehaviour
                         {
                             letters[secondWord[i]].GetComponentInChildren<tk2dSlicedSprite>().color = new Color32(106, 116, 118, 255);
                             secondWord[i] = -2;
-                            pom = true;
+                            anyLocked = true;
                         }
                     }
                     else
@@ -725,7 +725,7 @@ public class ButtonMovingScript : MonoBehaviour
                         {
                             letters[secondWord[i]].GetComponentInChildren<tk2dSlicedSprite>().color = new Color32(106, 116, 118, 255);
                             secondWord[i] = -2;
-                            pom = true;
+                            anyLocked = true;
                         }
                     }
                 }
@@ -742,12 +742,12 @@ public class ButtonMovingScript : MonoBehaviour
                     {
                         letters[secondWord[i]].GetComponentInChildren<tk2dSlicedSprite>().color = new Color32(106, 116, 118, 255);
                         secondWord[i] = -2;
-                        pom = true;
+                        anyLocked = true;
                     }
                 }
             }
         }
-        if (pom)
+        if (anyLocked)
         {
             AudioControllerScript.Instance.PlayLockedSound();
         }
@@ -806,7 +806,7 @@ public class ButtonMovingScript : MonoBehaviour
     {
         string firstRowString = string.Empty;
         string secondRowString = string.Empty;
-        int pom = 0;
+        int apostrophePairs = 0;
         for (int i = 0; i < firstWord.Count; i++)
         {
             if (firstWord[i] > -1)
@@ -818,18 +818,18 @@ public class ButtonMovingScript : MonoBehaviour
                 firstRowString += " ";
             }
             // Locked copies have no entry in letters, so their text is taken from the name itself.
-            // pom counts apostrophe pairs already written, which shifts later indexes into the
-            // name by one character each.
+            // apostrophePairs counts apostrophe pairs already written, which shifts later indexes
+            // into the name by one character each.
             if (firstWord[i] == -2)
             {
                 if (LevelControllerScript.firstName[i] == '\'')
                 {
                     firstRowString += LevelControllerScript.firstName[i] + string.Empty + LevelControllerScript.firstName[i + 1];
-                    pom++;
+                    apostrophePairs++;
                 }
                 else
                 {
-                    firstRowString += LevelControllerScript.firstName[i + pom];
+                    firstRowString += LevelControllerScript.firstName[i + apostrophePairs];
                 }
             }
         }
@@ -961,15 +961,15 @@ public class ButtonMovingScript : MonoBehaviour
         else
         {
             IS_SOLVED = false;
-            string replace = LevelControllerScript.firstName.Replace("'", string.Empty);
-            string replace2 = LevelControllerScript.secondName.Replace("'", string.Empty);
-            string replace3 = firstRowString.Replace("'", string.Empty);
-            string replace4 = secondRowString.Replace("'", string.Empty);
+            string firstNameLetters = LevelControllerScript.firstName.Replace("'", string.Empty);
+            string secondNameLetters = LevelControllerScript.secondName.Replace("'", string.Empty);
+            string firstRowLetters = firstRowString.Replace("'", string.Empty);
+            string secondRowLetters = secondRowString.Replace("'", string.Empty);
 
             // Comparing lengths without apostrophes tells whether every slot is filled. Only a
             // full but wrong answer triggers the wrong-answer state, and a partly filled one does
             // not.
-            if (replace3.Length == replace.Length && replace4.Length == replace2.Length)
+            if (firstRowLetters.Length == firstNameLetters.Length && secondRowLetters.Length == secondNameLetters.Length)
             {
                 if (!GameControllerScript.Instance.wrongAnswerIn)
                 {
