@@ -411,20 +411,19 @@ public class GameControllerScript : MonoBehaviour
     /// </summary>
     public void GetTimerFromPrefs()
     {
-		DateTime _tempTime = DateTime.Now;
 		DateTime _epochStart = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
 		// Local DateTime.Now minus a UTC epoch, so the count is shifted by the device's UTC
 		// offset. Saving and reading use the same formula, so the offset cancels out for the
 		// cooldown.
-		int cur_time = (int)(_tempTime - _epochStart).TotalSeconds;
+		int cur_time = (int)(DateTime.Now - _epochStart).TotalSeconds;
 
-        int temp = PlayerPrefs.GetInt("DailyTimer", 0);
+        int deadline = PlayerPrefs.GetInt("DailyTimer", 0);
 
-        if (cur_time < temp)
+        if (cur_time < deadline)
         {
 			dailyActive = false;
 
-            StartCoroutine(DailyTimerCountDown(temp));
+            StartCoroutine(DailyTimerCountDown(deadline));
         }
         else
         {
@@ -456,7 +455,7 @@ public class GameControllerScript : MonoBehaviour
 		ButtonMovingScript.IS_SOLVED = false;
 		// 23 hours in seconds, 82800. The same value is the stored deadline offset and the
 		// notification delay, so the reminder is due when the daily unlocks again.
-		int _tempAdd = 60*60*23;
+		int cooldownSeconds = 60*60*23;
 
 		dailyGraphics.GetComponent<Animator> ().ResetTrigger ("Start");
 		dailyGraphics.GetComponent<Animator> ().SetTrigger ("Exit");
@@ -474,23 +473,22 @@ public class GameControllerScript : MonoBehaviour
         if(wrongAnswerIn)
             WrongAnswerOut();
 
-		DateTime _tempTime = DateTime.Now;
 		PlayerPrefs.SetInt ("Hints", hintCount);
 		DateTime _epochStart = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
-		int unity_time = (int)(_tempTime - _epochStart).TotalSeconds;
+		int unix_time = (int)(DateTime.Now - _epochStart).TotalSeconds;
 
-		unity_time += _tempAdd;
+		unix_time += cooldownSeconds;
 
 		// Stored as an absolute deadline, not as a duration, so the cooldown goes on across app
 		// restarts (see GetTimerFromPrefs).
-		PlayerPrefs.SetInt("DailyTimer", unity_time);
+		PlayerPrefs.SetInt("DailyTimer", unix_time);
 		dailyActive = false;
 
-		GetComponent<NotificationSender> ().SendNotification (_tempAdd);
+		GetComponent<NotificationSender> ().SendNotification (cooldownSeconds);
 		dailyGraphics.GetComponent<tk2dSlicedSprite>().SetSprite(49);
 		dailyParticles.gameObject.SetActive (false);
 		dailyGraphics.transform.GetChild (0).gameObject.SetActive (false);
-		StartCoroutine(DailyTimerCountDown(unity_time));
+		StartCoroutine(DailyTimerCountDown(unix_time));
 
 		mainMenuScript.screens [3].GetComponent<Animator> ().SetTrigger ("Hide");
 		levelController.canHint = true;
@@ -530,35 +528,33 @@ public class GameControllerScript : MonoBehaviour
         // the time remaining, as HH:MM:SS. For example, 82800 seconds left shows 23:00:00.
         TimeSpan time = TimeSpan.FromSeconds(dailyTimer);
         string str = string.Format("{0:D1}:{1:D2}", time.Minutes, time.Seconds);
-        DateTime _tempTime = DateTime.Now;
         DateTime _epochStart = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
-        int cur_time = (int)(_tempTime - _epochStart).TotalSeconds;
+        int cur_time = (int)(DateTime.Now - _epochStart).TotalSeconds;
 
 		print ("timer " + (dailyTimer - cur_time) + "    " + dailyTimer + "   " + cur_time);
 
-		float range; bool success; string[] b;
+		float range; bool success; string[] labelParts;
 		while (dailyTimer - cur_time >= 0)
         {
 
 			range = 1f; success = false;
-			b = LanguageControllerScript.Instance.GetReadyIn().Split('~');
-			success = float.TryParse(b[1], NumberStyles.Float, CultureInfo.InvariantCulture, out range);
+			labelParts = LanguageControllerScript.Instance.GetReadyIn().Split('~');
+			success = float.TryParse(labelParts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out range);
 			timerMesh.transform.localScale = new Vector3(range, range, 1f);
-			timerMesh.text = b[0] + " " + str;
+			timerMesh.text = labelParts[0] + " " + str;
 			// maxChars is set to fit the label, a space and the time, so tk2d does not cut off the
 			// text.
-			timerMesh.maxChars = b[0].Length + 1 + str.Length;
+			timerMesh.maxChars = labelParts[0].Length + 1 + str.Length;
 			_bDailyReady = true;
     
 
 			time -= TimeSpan.FromSeconds(1);
 			time = TimeSpan.FromSeconds(dailyTimer - cur_time);
 			str = string.Format ("{0:D2}:{1:D2}:{2:D2}", time.Hours, time.Minutes, time.Seconds);
-			_tempTime = DateTime.Now;
 			_epochStart = new System.DateTime (1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
-			cur_time = (int)(_tempTime - _epochStart).TotalSeconds;
+			cur_time = (int)(DateTime.Now - _epochStart).TotalSeconds;
 
-			timerMesh.text = b[0] + " " + str;
+			timerMesh.text = labelParts[0] + " " + str;
 
 			// Ready only once the current time has reached the deadline.
 			if(dailyTimer > cur_time)
@@ -572,9 +568,9 @@ public class GameControllerScript : MonoBehaviour
 		// After the countdown, the label shows the hint text again. The parsed scale is not
 		// applied here.
 		range = 1f; success = false;
-		b = LanguageControllerScript.Instance.GetHints().Split('~');
-		success = float.TryParse(b[1], NumberStyles.Float, CultureInfo.InvariantCulture, out range);
-		timerMesh.text = b[0];
+		labelParts = LanguageControllerScript.Instance.GetHints().Split('~');
+		success = float.TryParse(labelParts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out range);
+		timerMesh.text = labelParts[0];
 
         dailyActive = true;
 

@@ -28,11 +28,11 @@ public class GenerateLevelButtonsScript : MonoBehaviour
 		_fNextY = prefabButton.transform.localPosition.y - spacingOfLines;
 		_fNextX = prefabButton.transform.localPosition.x - spacingInLine;
 
-		int temp = 0; 
+		int buttonsInLine = 0; 
 		for(int i = 0; i < _iNumberOfButtonsToSpawn; i++)
 		{
 			GameObject bt;
-			bt = Instantiate(prefabButton) as GameObject;
+			bt = Instantiate(prefabButton);
 			
 			// Names go on from the buttons already in the scene, so with three the first spawned
 			// button reads as level 4.
@@ -42,12 +42,12 @@ public class GenerateLevelButtonsScript : MonoBehaviour
 
 			bt.transform.localPosition = new Vector3(_fNextX, _fNextY, prefabButton.transform.localPosition.z);
 
-			temp++; 
+			buttonsInLine++; 
 			// After the third button, drop a row and reset X; e.g. X offsets run -2.2, 0, 2.2
 			// relative to the prefab.
-			if(temp == 3)
+			if(buttonsInLine == 3)
 			{
-				temp = 0; 
+				buttonsInLine = 0; 
 				_fNextY -= spacingOfLines;
 				_fNextX = prefabButton.transform.localPosition.x - spacingInLine;
 			}

@@ -86,23 +86,23 @@ public class ItemsFromBarController : MonoBehaviour {
 		{
 			t += step;
 			
-			float temp = 0; 
+			float alpha = 0; 
 
 			// Hint items fade in text, star items text2.
 			if(!isStar)
 			{
 				text.color = Color.Lerp(text.color, new Color(0, 0.68f, 0.17f, 1), t);
 				
-				temp = text.color.a;
+				alpha = text.color.a;
 			}
 			else
 			{
 				text2.color = Color.Lerp(text2.color, new Color(1f, 0.85f, 0.4f, 1), t);
-				temp = text2.color.a; 
+				alpha = text2.color.a; 
 			}
 				
 			
-			if(temp >= 0.99f)
+			if(alpha >= 0.99f)
 			{
 				textIn = false; 
 			}
