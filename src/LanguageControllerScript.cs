@@ -104,7 +104,7 @@ public class LanguageControllerScript : MonoBehaviour
 	public const int _TEXT_USE_HINTS_TEXT_INSIDE = 17;
 	public const int _TEXT_TIME_IS_THE_ESSENCE = 18;
 	public const int _TEXT_TIME_IS_THE_ESSENCE_TEXT_INSIDE = 19;
-	public const int _TEXT_UNLLOCK = 20;
+	public const int _TEXT_UNLOCK = 20;
 	public const int _TEXT_LEVEL_COMPLETED_IN_BUTTON = 21;
 	public const int _TEXT_LEVELS = 22;
 	public const int _TEXT_LEVEL = 23;
@@ -160,14 +160,14 @@ public class LanguageControllerScript : MonoBehaviour
 	public const int _TEXT_SPUTNIK = 70;
 	public const int _TEXT_BLINI = 71;
 	public const int _TEXT_GO = 72;
-	public const int _TEXT_GULF_OF_SUAREZ = 73;
+	public const int _TEXT_GULF_OF_SUEZ = 73;
 	
 	/// <summary>
 	/// This stays -1 until InitDeviceLanguage runs, and every branch of its switch overwrites it.
 	/// </summary>
 	private int _iDeviceLanguage		= -1;
 	/// <summary>
-	/// This is a position in languageButtons, compared with i in ChangeLanguageBUttons.
+	/// This is a position in languageButtons, compared with i in ChangeLanguageButtons.
 	/// </summary>
 	private int _iCurrentLanguageIndex;
 	
@@ -327,7 +327,7 @@ public class LanguageControllerScript : MonoBehaviour
 			_sAllTexts [i, _TEXT_USE_HINTS_TEXT_INSIDE]					= _textData._sUseHintsTextInside[i];
 			_sAllTexts [i, _TEXT_TIME_IS_THE_ESSENCE]					= _textData._sTimeIsTheEssence[i];
 			_sAllTexts [i, _TEXT_TIME_IS_THE_ESSENCE_TEXT_INSIDE]		= _textData._sTimeIsTheEssenceTextInside[i];
-			_sAllTexts [i, _TEXT_UNLLOCK]								= _textData._sUnlock[i];
+			_sAllTexts [i, _TEXT_UNLOCK]								= _textData._sUnlock[i];
 			_sAllTexts [i, _TEXT_LEVEL_COMPLETED_IN_BUTTON]				= _textData._sLevelCompletedInButton[i];
 			_sAllTexts [i, _TEXT_LEVELS]								= _textData._sLevels[i];
 			_sAllTexts [i, _TEXT_LEVEL]									= _textData._sLevel[i];
@@ -381,7 +381,7 @@ public class LanguageControllerScript : MonoBehaviour
 			_sAllTexts [i, _TEXT_SPUTNIK]								= _textData._sSputnik[i];
 			_sAllTexts [i, _TEXT_BLINI]									= _textData._sBlini[i];
 			_sAllTexts [i, _TEXT_GO]									= _textData._sGo[i];
-			_sAllTexts [i, _TEXT_GULF_OF_SUAREZ]						= _textData._sGulfOfSuez[i];
+			_sAllTexts [i, _TEXT_GULF_OF_SUEZ]						= _textData._sGulfOfSuez[i];
 			
 		}
 		
@@ -428,9 +428,9 @@ public class LanguageControllerScript : MonoBehaviour
 	{
 		return _sAllTexts[_iDeviceLanguage , _TEXT_GO];
 	}
-	public string GetGulfOfSuarezLicense()
+	public string GetGulfOfSuezLicense()
 	{
-		return _sAllTexts[_iDeviceLanguage , _TEXT_GULF_OF_SUAREZ];
+		return _sAllTexts[_iDeviceLanguage , _TEXT_GULF_OF_SUEZ];
 	}
 	
 	public string GetBoomerangLicense()
@@ -475,7 +475,7 @@ public class LanguageControllerScript : MonoBehaviour
 	
 	public string GetUnlockCost()
 	{
-		return _sAllTexts[_iDeviceLanguage , _TEXT_UNLLOCK];
+		return _sAllTexts[_iDeviceLanguage , _TEXT_UNLOCK];
 	}
 	
 	public string GetCompleted()
@@ -635,11 +635,11 @@ public class LanguageControllerScript : MonoBehaviour
 	
 	void Start()
 	{
-		ChangeLanguageBUttons();
+		ChangeLanguageButtons();
 		ChangeLanguageInGame();
 	}
 	
-	private void ChangeLanguageBUttons()
+	private void ChangeLanguageButtons()
 	{
 	
 		for(int i=0; i < languageButtons.Length; i++)

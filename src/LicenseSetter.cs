@@ -94,7 +94,7 @@ public class LicenseSetter : MonoBehaviour {
                     break;
                  case 319:
                     {
-                        textMesh.text = LanguageControllerScript.Instance.GetGulfOfSuarezLicense();
+                        textMesh.text = LanguageControllerScript.Instance.GetGulfOfSuezLicense();
                     }
                     break;
             }

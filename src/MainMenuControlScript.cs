@@ -131,7 +131,7 @@ public class MainMenuControlScript : MonoBehaviour
                 }
                 Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
                 float change = mousePos.x - lastPosition.x;
-                float change2 = mousePos.y - lastPosition.y;
+                float changeY = mousePos.y - lastPosition.y;
                 changing += change;
                 lastPosition = mousePos;
 
@@ -141,7 +141,7 @@ public class MainMenuControlScript : MonoBehaviour
                 if (countMove < 4)
                 {
                     startX += change;
-                    startY += change2;
+                    startY += changeY;
                     countMove++;
 
                 }
@@ -429,11 +429,11 @@ public class MainMenuControlScript : MonoBehaviour
             yield return new WaitForFixedUpdate();//the frame is actually drawing here so it will be updated at a smoother rate
         }
         introParticles.Stop();
-        UIController.Instance.InstroScreen();
+        UIController.Instance.IntroScreen();
         yield return new WaitForSeconds(.2f);
         // The overlay fade runs alongside the rest of this coroutine, which continues without
         // waiting for it.
-        StartCoroutine(HideIntroAplha());
+        StartCoroutine(HideIntroAlpha());
 
         gameScreens[DAILY_SCREEN_INDEX_LOCATION].gameObject.SetActive(true);
 
@@ -450,7 +450,7 @@ public class MainMenuControlScript : MonoBehaviour
         startEnded = true;
         gameScreens[0].SetActive(false);
     }
-    private IEnumerator HideIntroAplha()
+    private IEnumerator HideIntroAlpha()
     {
 
         // At 1.3 per second the overlay fade lasts about 0.77 s.

@@ -29,7 +29,7 @@ public class UIController : MonoBehaviour
 	/// <summary>
 	/// Called when the menu's intro ends; a fresh save is asked whether it wants the tutorial.
 	/// </summary>
-	public void InstroScreen()
+	public void IntroScreen()
 	{
 		if (GameControllerScript.Instance.tutorial)
 			mainMenu.welcomeScreenAnimator.SetTrigger("In");
