@@ -4,7 +4,7 @@ using Assets.SimpleAndroidNotifications;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 7: the daily challenge and its reminder.</summary>
+/// <summary>The daily challenge and its reminder.</summary>
 public class DailyTests
 {
     private static Driver Ready(int progress = 0)

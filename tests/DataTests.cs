@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue "Texts and picture names": the rules the rounds rest on.</summary>
+/// <summary>Texts and picture names: the rules the rounds rest on.</summary>
 public class DataTests
 {
     private static readonly TextConfigData data = (TextConfigData)Resources.Load("Configs/_configTexts", typeof(TextConfigData));

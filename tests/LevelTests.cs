@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 3, 6 and 12: the level list, rewards and progress, pause, restart and quit.</summary>
+/// <summary>The level list, rewards and progress, pause, restart and quit.</summary>
 public class LevelTests
 {
     [Fact]

@@ -3,7 +3,7 @@ using System.Globalization;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1, 2, 9, 10, 13 and 14: the start and the menu.</summary>
+/// <summary>The start and the menu.</summary>
 public class MenuTests
 {
     [Fact]

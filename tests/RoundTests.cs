@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 4, 5 and 11: a round, its hints and the photo credit.</summary>
+/// <summary>A round, its hints and the photo credit.</summary>
 public class RoundTests
 {
     [Fact]

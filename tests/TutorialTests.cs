@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 8: the welcome question and the guided first level.</summary>
+/// <summary>The welcome question and the guided first level.</summary>
 public class TutorialTests
 {
     private static bool[] Stages(GameControllerScript game)
